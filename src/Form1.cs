@@ -468,58 +468,11 @@ namespace Sigma_Plus_ToolKit
                 Directory.CreateDirectory(cacheDirectory);
                 richTextLogs.AppendText(Environment.NewLine);
 
-                bool useCachedZadig = false;
-
-                if (File.Exists(zadigPath))
-                {
-                    AppendLog("Found cached Zadig. Verifying...", Color.DeepSkyBlue);
-
-                    try
-                    {
-                        packageService.VerifyFileHash(
-                            zadigPath,
-                            expectedZadigSha256,
-                            "Zadig executable");
-
-                        useCachedZadig = true;
-                        guna2ProgressBar1.Value = 100;
-                        lblMessage.Text = "Using verified cached Zadig";
-                        AppendLog("Cached Zadig verification passed. Download skipped.", Color.MediumSpringGreen);
-                        await PauseBetweenLogsAsync();
-                    }
-                    catch (Exception ex) when (
-                        ex is InvalidDataException || ex is IOException || ex is UnauthorizedAccessException)
-                    {
-                        AppendLog(
-                            $"Cached Zadig is invalid or unreadable and will be downloaded again: {GetDetailedErrorMessage(ex)}",
-                            Color.Orange);
-
-                        File.Delete(zadigPath);
-                        await PauseBetweenLogsAsync();
-                    }
-                }
-
-                if (!useCachedZadig)
-                {
-                    AppendLog("Downloading Zadig...", Color.DeepSkyBlue);
-
-                    await DownloadInstallerAsync(
-                        new Uri("https://renmero.com/download/zadig.exe"),
-                        zadigPath,
-                        "Zadig");
-
-                    AppendLog("Zadig download completed.", Color.MediumSpringGreen);
-                    await PauseBetweenLogsAsync();
-                    AppendLog("Verifying downloaded Zadig...", Color.DeepSkyBlue);
-
-                    packageService.VerifyFileHash(
-                        zadigPath,
-                        expectedZadigSha256,
-                        "Zadig executable");
-
-                    AppendLog("Zadig verification passed (SHA-256).", Color.MediumSpringGreen);
-                    await PauseBetweenLogsAsync();
-                }
+                await EnsureVerifiedCachedFileAsync(
+                    "Zadig",
+                    new Uri("https://renmero.com/download/zadig.exe"),
+                    zadigPath,
+                    expectedZadigSha256);
 
                 lblMessage.Text = "Opening Zadig...";
                 AppendLog("Opening Zadig as administrator...", Color.DeepSkyBlue);

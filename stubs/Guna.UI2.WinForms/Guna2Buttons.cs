@@ -56,11 +56,6 @@ namespace Guna.UI2.WinForms
 
     public class Guna2CircleButton : Guna2GradientButton
     {
-        public Guna2CircleButton()
-        {
-            FillColor2 = FillColor;
-        }
-
         public new Color FillColor
         {
             get => base.FillColor;

@@ -94,8 +94,6 @@ namespace Sigma_Plus_ToolKit.Tests
         {
             string marker = Path.Combine(root, "opened");
             WriteScript(Path.Combine(root, "SigmaPlus", "SigmaPlus.exe"), $"touch '{marker}'");
-            Find<Button>("btnOpenSigma").Enabled = true;
-            Find<Button>("btnOpenRadmin").Enabled = true;
 
             Click("btnOpenSigma");
             Assert.Equal("Opened Sigma Plus.", LastLine);

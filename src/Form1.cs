@@ -645,8 +645,8 @@ namespace Sigma_Plus_ToolKit
                     "Opening the Alcor Driver setup wizard as administrator. Follow the on-screen steps to install it.",
                     Color.DeepSkyBlue);
 
-                int startExitCode = await processService.RunInstallerAsync(installerPath, null);
-                AppendDriverInstallerResult("Alcor Driver", startExitCode);
+                int exitCode = await processService.RunInstallerAsync(installerPath, null);
+                AppendDriverInstallerResult("Alcor Driver", exitCode);
             }
             catch (Win32Exception ex) when (ex.NativeErrorCode == 1223)
             {
